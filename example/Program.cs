@@ -21,7 +21,7 @@ public static class Host
     {
         LayerMask.layers["Cube"] = 8;
         LayerMask.layers["Obstacle"] = 9;
-        Application.bundleIdentifier = "com.example.slidingcube";
+        Application.bundleIdentifier = "com.example.cube";
         Application.systemLanguage = language;
         Screen.width = 1000;
         Input.mouseHeld = false;
@@ -221,6 +221,7 @@ public static class Host
         Say("logo: " + Find<SpriteRenderer>("Logo").sprite.name);
         Find<Menu>("Menu").Share();
         Say("share: " + string.Join(" | ", Shared()));
+        Say("app paused, then resumed");
         GameObject.Find("Tune").SendMessage("OnApplicationPause", true);
         GameObject.Find("Tune").SendMessage("OnApplicationPause", false);
     }

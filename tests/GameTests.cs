@@ -11,7 +11,7 @@ using Xunit;
 // Each test plays the example's scenes; the numbers are the jobs of JOBS.md.
 public class GameTests
 {
-    const string Store = "https://play.google.com/store/apps/details?id=com.example.slidingcube";
+    const string Store = "https://play.google.com/store/apps/details?id=com.example.cube";
     readonly List<string> events = GoogleAnalytics.instance.events;
 
     public GameTests() => events.Clear();
