@@ -12,10 +12,10 @@ public class Cube : MonoBehaviour
 
     void FixedUpdate()
     {
-        // A cube below y = 0 has left the track; Lose is dispatched on every physics step while it
-        // stays below.
+        // A cube below y = 0 has left the track; Lose is dispatched once, as the script then stops.
         if (this.transform.position.y < 0) {
             EventDispatcher.Instance.Dispatch (EventID.Lose);
+            this.enabled = false;
         }
     }
 

@@ -174,8 +174,8 @@ public class GameTests
         Host.Open("level1");
         events.Clear();
         GameObject.Find("Cube").transform.localPosition = new Vector3(0, -1, 0);
-        Host.Run(Host.Step);
-        Assert.Contains("lose lose", events);
+        Host.Run(4 * Host.Step);
+        Assert.Equal(new[] { "lose lose", "percent 0%" }, events);
     }
 
     [Fact]
