@@ -32,10 +32,10 @@ public class TouchControl : MonoBehaviour, IEventListener
                 // Input x is mapped to -0.5..0.5. Offset grows by the press point and shrinks by
                 // the release point, so the next press resumes where the last one ended. Example:
                 // press 0.7 and release 0.9 leaves offset -0.2.
-                offset += ((float)Input.mousePosition.x / (float)Screen.width) - 0.5f;
+                offset += (Input.mousePosition.x / Screen.width) - 0.5f;
                 pressing = true;
             }
-            position = ((float)Input.mousePosition.x / (float)Screen.width) - 0.5f - offset;
+            position = (Input.mousePosition.x / Screen.width) - 0.5f - offset;
             // Scales the input by 2.65; the cube aims at 1.1 and the camera at 0.7 of the result.
             position *= 2.65f;
 
@@ -47,7 +47,7 @@ public class TouchControl : MonoBehaviour, IEventListener
             }
         } else {
             if (pressing) {
-                offset -= ((float)Input.mousePosition.x / (float)Screen.width) - 0.5f;
+                offset -= (Input.mousePosition.x / Screen.width) - 0.5f;
                 pressing = false;
             }
         }
@@ -57,17 +57,17 @@ public class TouchControl : MonoBehaviour, IEventListener
             position = 0.0f;
         }
 
-        Vector3 position2 = this.cube.transform.localPosition;
-        float goal = this.position * 1.1f;
+        Vector3 cubePosition = this.cube.transform.localPosition;
+        float cubeGoal = this.position * 1.1f;
         // A fixed Lerp fraction each frame eases toward the goal, so how fast it gets there
         // depends on frame rate.
-        position2.x = Mathf.Lerp(position2.x, goal, 0.2f);
-        this.cube.transform.localPosition = position2;
+        cubePosition.x = Mathf.Lerp(cubePosition.x, cubeGoal, 0.2f);
+        this.cube.transform.localPosition = cubePosition;
 
-        Vector3 position3 = this.cam.transform.localPosition;
-        float goal2 = this.position * 0.7f;
-        position3.x = Mathf.Lerp(position3.x, goal2, 0.1f);
-        this.cam.transform.localPosition = position3;
+        Vector3 camPosition = this.cam.transform.localPosition;
+        float camGoal = this.position * 0.7f;
+        camPosition.x = Mathf.Lerp(camPosition.x, camGoal, 0.1f);
+        this.cam.transform.localPosition = camPosition;
 	}
 
     public void AddEventHandlers()
