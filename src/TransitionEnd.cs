@@ -7,13 +7,13 @@ public class TransitionEnd : MonoBehaviour, IEventListener
     private Animator animator;
 
     public void AddEventHandlers(){
-        EventDispatcher.Instance.AddEventHandler("transitionStart", OnTransitionStart);
-        EventDispatcher.Instance.AddEventHandler("transitionEnd", OnTransitionEnd);
+        EventDispatcher.Instance.AddEventHandler(EventID.TransitionStart, OnTransitionStart);
+        EventDispatcher.Instance.AddEventHandler(EventID.TransitionEnd, OnTransitionEnd);
     }
 
     public void RemoveEventHandlers(){
-        EventDispatcher.Instance.RemoveEventHandler("transitionStart", OnTransitionStart);
-        EventDispatcher.Instance.RemoveEventHandler("transitionEnd", OnTransitionEnd);
+        EventDispatcher.Instance.RemoveEventHandler(EventID.TransitionStart, OnTransitionStart);
+        EventDispatcher.Instance.RemoveEventHandler(EventID.TransitionEnd, OnTransitionEnd);
     }
 
     void Start()
