@@ -74,14 +74,11 @@ public class GameController : MonoBehaviour, IEventListener {
 
   int CalculateProgress()
   {
-    var EndPosition = End.position;
-    var BeginPosition = Begin.position;
     // Only z counts, and Begin and End must differ in z. Example: Begin 0, End 200, cube at 51
     // gives ceil(25.5) = 26%.
-    float TotalWay = EndPosition.z - BeginPosition.z;
+    float TotalWay = End.position.z - Begin.position.z;
 
-    var cubePosition = this.Cube.position;
-		float currWay = cubePosition.z - BeginPosition.z;
+		float currWay = this.Cube.position.z - Begin.position.z;
     int Percent = Mathf.CeilToInt(100.0f * currWay / TotalWay);
 	
     if (Percent > 100) {
