@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test plays the example's scenes; the numbers are the jobs of JOBS.md.
+// Each test plays the example's scenes.
 public class GameTests
 {
     const string Store = "https://play.google.com/store/apps/details?id=com.example.cube";
@@ -21,7 +21,7 @@ public class GameTests
     static GameController Game => Host.Find<GameController>("GameController");
 
     [Fact]
-    public void MenuOpens1()
+    public void MenuOpens()
     {
         Host.Open("menu");
         Assert.Equal(new[] { "menu start" }, events);
@@ -29,7 +29,7 @@ public class GameTests
     }
 
     [Fact]
-    public void PlayClicksThenStartsTransitionThenLoadsLevel2()
+    public void PlayClicksThenStartsTransitionThenLoadsLevel()
     {
         Host.Open("menu");
         GameObject.Find("PlayButton").SendMessage("OnMouseDown");
@@ -43,7 +43,7 @@ public class GameTests
     }
 
     [Fact]
-    public void RateOpensStorePage3()
+    public void RateOpensStorePage()
     {
         Host.Open("menu");
         Host.Find<Menu>("Menu").Rate();
@@ -52,7 +52,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ShareStartsChooserForTextIntent4()
+    public void ShareStartsChooserForTextIntent()
     {
         Host.Open("menu");
         Host.Find<Menu>("Menu").Share();
@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void RussianSystemGetsRussianTextsAndSprite5()
+    public void RussianSystemGetsRussianTextsAndSprite()
     {
         Host.Open("menu", SystemLanguage.Russian);
         Assert.Equal("russian", I18n.GetCurrentLang());
@@ -70,7 +70,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TuneMeasuresFirstLaunchAndResumesOnly6()
+    public void TuneMeasuresFirstLaunchAndResumesOnly()
     {
         int sessions = Tune.sessions;
         Host.Open("menu");
@@ -86,7 +86,7 @@ public class GameTests
     }
 
     [Fact]
-    public void DragSteersCubeAndCameraAndResumesAfterRelease7()
+    public void DragSteersCubeAndCameraAndResumesAfterRelease()
     {
         Host.Open("level1");
         TouchControl touch = Host.Find<TouchControl>("GameController");
@@ -105,7 +105,7 @@ public class GameTests
     }
 
     [Fact]
-    public void FirstPressStartsPlatformMusicAndCanvas8()
+    public void FirstPressStartsPlatformMusicAndCanvas()
     {
         Host.Open("level1");
         Transform platform = GameObject.Find("Platform").transform;
@@ -120,7 +120,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ProgressIsCeiledPercentOfTrack9()
+    public void ProgressIsCeiledPercentOfTrack()
     {
         Host.Open("level1");
         GameObject.Find("Cube").transform.localPosition = new Vector3(0, 0.5f, 2.51f);
@@ -129,7 +129,7 @@ public class GameTests
     }
 
     [Fact]
-    public void WinStopsMusicThenPlatformCentresCubeAndShowsResult10()
+    public void WinStopsMusicThenPlatformCentresCubeAndShowsResult()
     {
         Host.Open("level1");
         Host.Press(500);
@@ -151,7 +151,7 @@ public class GameTests
     }
 
     [Fact]
-    public void CubeHittingObstacleLayerLoses11()
+    public void CubeHittingObstacleLayerLoses()
     {
         Host.Open("level1");
         Host.Press(500);
@@ -179,7 +179,7 @@ public class GameTests
     }
 
     [Fact]
-    public void RestartReloadsLevelWithoutOldListeners12()
+    public void RestartReloadsLevelWithoutOldListeners()
     {
         Host.Open("level1");
         GameController old = Game;
@@ -194,7 +194,7 @@ public class GameTests
     }
 
     [Fact]
-    public void MenuButtonReturnsToMenu13()
+    public void MenuButtonReturnsToMenu()
     {
         Host.Open("level1");
         Host.Find<MenuButton>("MenuButton").Click();
@@ -204,7 +204,7 @@ public class GameTests
     }
 
     [Fact]
-    public void GlassFallsOnceAfterCubeTouch14()
+    public void GlassFallsOnceAfterCubeTouch()
     {
         Host.Open("level1");
         GameObject glass = GameObject.Find("Glass");
@@ -222,7 +222,7 @@ public class GameTests
     }
 
     [Fact]
-    public void JumpTilePushesCubeOnly15()
+    public void JumpTilePushesCubeOnly()
     {
         Host.Open("level1");
         Host.Touch("Swing", "JumpTile");
@@ -232,7 +232,7 @@ public class GameTests
     }
 
     [Fact]
-    public void HammerAngleFollowsTimeSinceEnabled16()
+    public void HammerAngleFollowsTimeSinceEnabled()
     {
         Host.Open("level1");
         HammerRotate hammer = Host.Find<HammerRotate>("Hammer");
@@ -244,7 +244,7 @@ public class GameTests
     }
 
     [Fact]
-    public void SwingAngleIsClampedCosine17()
+    public void SwingAngleIsClampedCosine()
     {
         Host.Open("level1");
         Swing swing = Host.Find<Swing>("Swing");
@@ -257,7 +257,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ZoneEnablesTargetsWhileOccupied18()
+    public void ZoneEnablesTargetsWhileOccupied()
     {
         Host.Open("level1");
         GameObject zone = GameObject.Find("Zone");
@@ -269,7 +269,7 @@ public class GameTests
     }
 
     [Fact]
-    public void PKeyBreaks19()
+    public void PKeyBreaks()
     {
         Host.Open("level1");
         Debug.paused = false;
